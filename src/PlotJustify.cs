@@ -1,0 +1,13 @@
+namespace Library
+{
+	// ------------------------------------------------------------------------
+	//
+	// Define the possible horizontal chart alignments
+	//
+
+	public enum PlotJustify
+	{
+		Left,
+		Right
+	};
+}
