@@ -280,7 +280,7 @@ namespace Library
 							wide = (range.Width/size)*0.85f;
 							high = range.Height*data.Span;
 							path = new ChartPath();
-							path.TheColor = plot.TheColor;
+							path.TheColor = ((data.Option&PlotData.OptColorPath) == 0) ? plot.TheColor : data.TheColor;
 							path.Alpha = plot.Alpha;
 							path.Gamma = plot.Gamma;
 							path.Shadow = plot.Shadow;
@@ -427,7 +427,7 @@ namespace Library
 							if(node != PlotNode.None) {
 								ChartPath path = new ChartPath();
 								float w,h;
-								path.TheColor = plot.TheColor;
+								path.TheColor = ((data.Option&PlotData.OptColorPath) == 0) ? plot.TheColor : data.TheColor;
 								path.Alpha = plot.Alpha;
 								path.Gamma = plot.Gamma;
 								path.Shadow = plot.Shadow;
@@ -739,7 +739,7 @@ namespace Library
 								range1.Y+=dy;
 							}
 							path = new ChartPath();
-							path.TheColor = plot.TheColor;
+							path.TheColor = ((data.Option&PlotData.OptColorPath) == 0) ? plot.TheColor : data.TheColor;
 							path.Alpha = plot.Alpha;
 							path.Gamma = plot.Gamma;
 							path.Shadow = plot.Shadow;

@@ -135,6 +135,21 @@ public class PlotGraphTests
 	}
 
 	[Fact]
+	public void ElementsFlaggedOptColorPathTakeTheirOwnColor()
+	{
+		ChartList chart = new ChartList(1);
+		PlotData own = new PlotData(0.5F, 1);
+		own.Option = PlotData.OptColorPath;
+		own.TheColor = Color.Blue;
+		PlotGraph.Pie(chart, Plot(Color.Red, new PlotData(0, 0.5F), own), Whole);
+
+		// the first half of the pie lies below its center, the second above
+		Bitmap bitmap = Draw(chart);
+		Assert.Equal(Red, Pixel(bitmap, 0.5F, 0.75F));
+		Assert.Equal(Color.Blue.ToArgb(), Pixel(bitmap, 0.5F, 0.25F));
+	}
+
+	[Fact]
 	public void XAxisCentersLabelsUnderSlotsAndStepsEveryOther()
 	{
 		ChartList chart = new ChartList(1);
