@@ -745,7 +745,10 @@ namespace Library
 							path.Shadow = plot.Shadow;
 							if(region != null) path.TheClip = (Region)region.Clone();
 							path.Path.StartFigure();
-							path.Path.AddPie(range1.X,range1.Y,range1.Width,range1.Height,x0,x2);
+							// an arc closed through the center: libgdiplus's AddPie truncates the center to whole units
+							path.Path.AddArc(range1.X,range1.Y,range1.Width,range1.Height,x0,x2);
+							path.Path.AddLine(range1.X+range1.Width/2,range1.Y+range1.Height/2
+							,range1.X+range1.Width/2,range1.Y+range1.Height/2);
 							path.Path.CloseFigure();
 							chart.Add(path);
 							if(data.Label.Length > 0) {

@@ -130,6 +130,7 @@ public class PlotGraphTests
 		Bitmap bitmap = Draw(chart);
 		Assert.Equal(Red, bitmap.GetPixel(120, 100).ToArgb());
 		Assert.Equal(White, bitmap.GetPixel(80, 100).ToArgb());
+		Assert.Equal(White, bitmap.GetPixel(100, 10).ToArgb());
 		// 105 pixels out at 315 degrees: outside the circle, inside the slice moved out
 		Assert.Equal(Red, bitmap.GetPixel(274, 26).ToArgb());
 	}
