@@ -36,9 +36,11 @@ namespace Library
 
 			if(TheClip != null)
 			{
-				Region clip = TheClip.Clone();
-				clip.Transform(Map(rect));
-				g.SetClip(clip, CombineMode.Intersect);
+				using(Region clip = TheClip.Clone())
+				{
+					clip.Transform(Map(rect));
+					g.SetClip(clip, CombineMode.Intersect);
+				}
 			}
 
 			if(Shadow)
@@ -54,7 +56,7 @@ namespace Library
 		}
 
 		// Color with alpha multiplied and each channel c as 255*(c/255)^(1/Gamma)
-		public Color GetColor()
+		private Color GetColor()
 		{
 			return (Color.FromArgb((int)(TheColor.A*Alpha), Channel(TheColor.R), Channel(TheColor.G), Channel(TheColor.B)));
 		}
