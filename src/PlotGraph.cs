@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
@@ -125,7 +124,7 @@ namespace Library
 			ChartLine line;
 			ChartText text;
 
-			work = (PlotList)plot.Clone();
+			work = plot.Clone();
 			for(index=work.List.Count;index>0;index--) {
 				bool entry = false;
 				data = (PlotData)work.List[index-1];
@@ -139,8 +138,8 @@ namespace Library
 						data1 = (PlotData)work.List[loop];
 						data2 = (PlotData)work.List[loop+1];
 						if(data1.To > data2.To) {
-							work.List[loop  ] = (PlotData)data2;
-							work.List[loop+1] = (PlotData)data1;
+							work.List[loop  ] = data2;
+							work.List[loop+1] = data1;
 						}
 					}
 				}
@@ -284,7 +283,7 @@ namespace Library
 							path.Alpha = plot.Alpha;
 							path.Gamma = plot.Gamma;
 							path.Shadow = plot.Shadow;
-							if(region != null) path.TheClip = (Region)region.Clone();
+							if(region != null) path.TheClip = region.Clone();
 							path.Path.StartFigure();
 							path.Path.AddLine(xx     ,yy     ,xx+wide,yy     );
 							path.Path.AddLine(xx+wide,yy     ,xx+wide,yy+high);
@@ -298,7 +297,7 @@ namespace Library
 								text.Alpha    = plot.Alpha;
 								text.Gamma    = plot.Gamma;
 								text.Shadow   = plot.Shadow;
-								if(region != null) text.TheClip = (Region)region.Clone();
+								if(region != null) text.TheClip = region.Clone();
 								text.FName   = plot.FName;
 								text.FStyle  = plot.FStyle;
 								text.FSize   = plot.FSize;
@@ -409,7 +408,7 @@ namespace Library
 								line.Alpha = plot.Alpha;
 								line.Gamma = plot.Gamma;
 								line.Shadow = plot.Shadow;
-								if(region != null) line.TheClip = (Region)region.Clone();
+								if(region != null) line.TheClip = region.Clone();
 								line.Dash = dash;
 								line.CapStart = cap_start;
 								line.CapStop  = cap_stop;
@@ -431,7 +430,7 @@ namespace Library
 								path.Alpha = plot.Alpha;
 								path.Gamma = plot.Gamma;
 								path.Shadow = plot.Shadow;
-								if(region != null) path.TheClip = (Region)region.Clone();
+								if(region != null) path.TheClip = region.Clone();
 								w = wide/chart.Ratio;
 								h = wide;
 								path.AutoNode(node,xx,yy,w,h);
@@ -445,7 +444,7 @@ namespace Library
 								text.Alpha = plot.Alpha;
 								text.Gamma = plot.Gamma;
 								text.Shadow = plot.Shadow;
-								if(region != null) text.TheClip = (Region)region.Clone();
+								if(region != null) text.TheClip = region.Clone();
 								text.FName = plot.FName;
 								text.FStyle = plot.FStyle;
 								text.FSize = plot.FSize;
@@ -518,7 +517,7 @@ namespace Library
 									path.Alpha = plot.Alpha;
 									path.Gamma = plot.Gamma;
 									path.Shadow = plot.Shadow;
-									if(region != null) path.TheClip = (Region)region.Clone();
+									if(region != null) path.TheClip = region.Clone();
 									if(area.Count < 4) {
 										PointF first = (PointF)area[0];
 										PointF last  = (PointF)area[area.Count-1];
@@ -544,7 +543,7 @@ namespace Library
 										path.Alpha = plot.Alpha;
 										path.Gamma = plot.Gamma;
 										path.Shadow = plot.Shadow;
-										if(region != null) path.TheClip = (Region)region.Clone();
+										if(region != null) path.TheClip = region.Clone();
 										if(area.Count < 4) {
 											PointF first = (PointF)area[0];
 											PointF last  = (PointF)area[area.Count-1];
@@ -605,7 +604,7 @@ namespace Library
 								text.Alpha = plot.Alpha;
 								text.Gamma = plot.Gamma;
 								text.Shadow = plot.Shadow;
-								if(region != null) text.TheClip = (Region)region.Clone();
+								if(region != null) text.TheClip = region.Clone();
 								text.FName = plot.FName;
 								text.FStyle = plot.FStyle;
 								text.FSize = plot.FSize;
@@ -624,7 +623,7 @@ namespace Library
 							path.Alpha = plot.Alpha;
 							path.Gamma = plot.Gamma;
 							path.Shadow = plot.Shadow;
-							if(region != null) path.TheClip = (Region)region.Clone();
+							if(region != null) path.TheClip = region.Clone();
 							if(area.Count < 4) {
 								PointF first = (PointF)area[0];
 								PointF last  = (PointF)area[area.Count-1];
@@ -650,7 +649,7 @@ namespace Library
 					path.Alpha = plot.Alpha;
 					path.Gamma = plot.Gamma;
 					path.Shadow = plot.Shadow;
-					if(region != null) path.TheClip = (Region)region.Clone();
+					if(region != null) path.TheClip = region.Clone();
 					if(area.Count < 4) {
 						PointF first = (PointF)area[0];
 						PointF last  = (PointF)area[area.Count-1];
@@ -743,7 +742,7 @@ namespace Library
 							path.Alpha = plot.Alpha;
 							path.Gamma = plot.Gamma;
 							path.Shadow = plot.Shadow;
-							if(region != null) path.TheClip = (Region)region.Clone();
+							if(region != null) path.TheClip = region.Clone();
 							path.Path.StartFigure();
 							// an arc closed through the center: libgdiplus's AddPie truncates the center to whole units
 							path.Path.AddArc(range1.X,range1.Y,range1.Width,range1.Height,x0,x2);
@@ -767,7 +766,7 @@ namespace Library
 								text.Alpha   = plot.Alpha;
 								text.Gamma   = plot.Gamma;
 								text.Shadow  = plot.Shadow;
-								if(region != null) text.TheClip = (Region)region.Clone();
+								if(region != null) text.TheClip = region.Clone();
 								text.FName   = plot.FName;
 								text.FStyle  = plot.FStyle;
 								text.FSize   = plot.FSize;
