@@ -126,10 +126,8 @@ namespace Library
 
 			work = plot.Clone();
 			for(index=work.List.Count;index>0;index--) {
-				bool entry = false;
 				data = (PlotData)work.List[index-1];
-				if(data != null && data.Label.Length > 0) entry = true;
-				if(!entry) work.List.RemoveAt(index-1);
+				if(data == null || data.Label.Length == 0) work.List.RemoveAt(index-1);
 			}
 			if(work.List.Count > 0) {
 				index = work.List.Count-1;
@@ -269,9 +267,7 @@ namespace Library
 				for(int loop=0;loop<size;loop++) {
 					PlotData data = plot[loop];
 					if(data != null) {
-						bool entry = false;
-						if(data.Span != 0) entry = true;
-						if(entry) {
+						if(data.Span != 0) {
 							float xx,yy,wide,high;
 							ChartPath path;
 							xx   = range.X+(range.Width/size)*loop;
@@ -696,9 +692,7 @@ namespace Library
 			int size = plot.Count;
 			if(size > 0) {
 				RectangleF range = RectangleF.Empty;
-				float value;
-				value = rect.Width/rect.Height;
-				if(value > 1/chart.Ratio) {
+				if(rect.Width/rect.Height > 1/chart.Ratio) {
 					float diff;
 					diff = rect.Height/chart.Ratio;
 					range.X      = rect.X+(rect.Width-diff)/2;
@@ -716,18 +710,14 @@ namespace Library
 				for(int loop=0;loop<size;loop++) {
 					PlotData data = plot[loop];
 					if(data != null) {
-						bool entry = false;
-						if(data.Span != 0) entry = true;
-						if(entry) {
+						if(data.Span != 0) {
 							float x0,x1,x2;
 							float a0;
 							ChartPath path;
 							x0 = 360 * data.From;
 							x1 = 360 * data.To;
 							x2 = 360 * data.Span;
-							RectangleF range1 = new RectangleF(
-								range.X,range.Y,
-								range.Width,range.Height);
+							RectangleF range1 = range;
 							if((data.Option&PlotData.OptBreakout) != 0) {
 								a0     = (float)((x0+x1)/2 * Math.PI/180);
 								float rx = range1.Width/2  * 0.20f;
