@@ -364,7 +364,7 @@ namespace Library
 			if(size > 0) {
 				RectangleF range = rect;
 				ArrayList nodes   = new ArrayList();
-				ArrayList bridges = new ArrayList();
+				ArrayList labels = new ArrayList();
 				ChartLine line = null;
 				for(int loop=0;loop<size;loop++) {
 					PlotData data = plot[loop];
@@ -455,7 +455,7 @@ namespace Library
 								text.XAlign = plot.XAlign;
 								text.YAlign = plot.YAlign;
 								text.Rank = data.To;
-								bridges.Add(text);
+								labels.Add(text);
 							}
 						}
 					} else {
@@ -469,8 +469,8 @@ namespace Library
 				if(nodes.Count > 0) {
 					foreach(ChartPath node1 in nodes) chart.Add(node1);
 				}
-				if(bridges.Count > 0) {
-					foreach(ChartText text in bridges) {
+				if(labels.Count > 0) {
+					foreach(ChartText text in labels) {
 						chart.TextIntegrity(text);
 						chart.Add(text);
 						((PlotData)text.Tag).Rect = text.GetRect(chart);
@@ -499,7 +499,7 @@ namespace Library
 			if(size > 0) {
 				RectangleF range = rect;
 				ArrayList area    = new ArrayList();
-				ArrayList bridges = new ArrayList();
+				ArrayList labels = new ArrayList();
 				for(int loop=0;loop<size;loop++) {
 					PlotData data = plot[loop];
 					if(data != null) {
@@ -609,7 +609,7 @@ namespace Library
 								text.XAlign = plot.XAlign;
 								text.YAlign = plot.YAlign;
 								text.Rank = data.To;
-								bridges.Add(text);
+								labels.Add(text);
 							}
 						}
 					} else {
@@ -663,8 +663,8 @@ namespace Library
 					chart.Add(path);
 					area.Clear();
 				}
-				if(bridges.Count > 0) {
-					foreach(ChartText text in bridges) {
+				if(labels.Count > 0) {
+					foreach(ChartText text in labels) {
 						chart.TextIntegrity(text);
 						chart.Add(text);
 						((PlotData)text.Tag).Rect = text.GetRect(chart);
@@ -693,39 +693,39 @@ namespace Library
 			if(size > 0) {
 				RectangleF range = RectangleF.Empty;
 				if(rect.Width/rect.Height > 1/chart.Ratio) {
-					float diff;
-					diff = rect.Height/chart.Ratio;
-					range.X      = rect.X+(rect.Width-diff)/2;
+					float side;
+					side = rect.Height/chart.Ratio;
+					range.X      = rect.X+(rect.Width-side)/2;
 					range.Y      = rect.Y;
-					range.Width  = diff;
+					range.Width  = side;
 					range.Height = rect.Height;
 				} else {
-					float diff;
-					diff = rect.Width*chart.Ratio;
+					float side;
+					side = rect.Width*chart.Ratio;
 					range.X      = rect.X;
-					range.Y      = rect.Y+(rect.Height-diff)/2;
+					range.Y      = rect.Y+(rect.Height-side)/2;
 					range.Width  = rect.Width;
-					range.Height = diff;
+					range.Height = side;
 				}
 				for(int loop=0;loop<size;loop++) {
 					PlotData data = plot[loop];
 					if(data != null) {
 						if(data.Span != 0) {
-							float x0,x1,x2;
-							float a0;
+							float start,stop,sweep;
+							float middle;
 							ChartPath path;
-							x0 = 360 * data.From;
-							x1 = 360 * data.To;
-							x2 = 360 * data.Span;
-							RectangleF range1 = range;
+							start = 360 * data.From;
+							stop = 360 * data.To;
+							sweep = 360 * data.Span;
+							RectangleF slice = range;
 							if((data.Option&PlotData.OptBreakout) != 0) {
-								a0     = (float)((x0+x1)/2 * Math.PI/180);
-								float rx = range1.Width/2  * 0.20f;
-								float ry = range1.Height/2 * 0.20f;
-								float dx = (float)(rx * Math.Cos(a0));
-								float dy = (float)(ry * Math.Sin(a0));
-								range1.X+=dx;
-								range1.Y+=dy;
+								middle = (float)((start+stop)/2 * Math.PI/180);
+								float rx = slice.Width/2  * 0.20f;
+								float ry = slice.Height/2 * 0.20f;
+								float dx = (float)(rx * Math.Cos(middle));
+								float dy = (float)(ry * Math.Sin(middle));
+								slice.X+=dx;
+								slice.Y+=dy;
 							}
 							path = new ChartPath();
 							path.TheColor = ((data.Option&PlotData.OptColorPath) == 0) ? plot.TheColor : data.TheColor;
@@ -735,22 +735,22 @@ namespace Library
 							if(region != null) path.TheClip = region.Clone();
 							path.Path.StartFigure();
 							// an arc closed through the center: libgdiplus's AddPie truncates the center to whole units
-							path.Path.AddArc(range1.X,range1.Y,range1.Width,range1.Height,x0,x2);
-							path.Path.AddLine(range1.X+range1.Width/2,range1.Y+range1.Height/2
-							,range1.X+range1.Width/2,range1.Y+range1.Height/2);
+							path.Path.AddArc(slice.X,slice.Y,slice.Width,slice.Height,start,sweep);
+							path.Path.AddLine(slice.X+slice.Width/2,slice.Y+slice.Height/2
+							,slice.X+slice.Width/2,slice.Y+slice.Height/2);
 							path.Path.CloseFigure();
 							chart.Add(path);
 							if(data.Label.Length > 0) {
 								ChartText text = new ChartText();
 								float xx,yy;
 								float rx,ry,dx,dy;
-								a0 = (float)((x0+x1)/2 * Math.PI/180);
-								rx = range1.Width/2  * 1.25f;
-								ry = range1.Height/2 * 1.25f;
-								dx = (float)(rx * Math.Cos(a0));
-								dy = (float)(ry * Math.Sin(a0));
-								xx = range1.X+range1.Width/2+dx;
-								yy = range1.Y+range1.Height/2+dy;
+								middle = (float)((start+stop)/2 * Math.PI/180);
+								rx = slice.Width/2  * 1.25f;
+								ry = slice.Height/2 * 1.25f;
+								dx = (float)(rx * Math.Cos(middle));
+								dy = (float)(ry * Math.Sin(middle));
+								xx = slice.X+slice.Width/2+dx;
+								yy = slice.Y+slice.Height/2+dy;
 								text.Tag    = data;
 								text.TheColor = ((data.Option&PlotData.OptColorLabel) == 0) ? plot.TheColor : data.TheColor;
 								text.Alpha   = plot.Alpha;
