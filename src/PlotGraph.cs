@@ -364,7 +364,7 @@ namespace Library
 			if(size > 0) {
 				RectangleF range = rect;
 				ArrayList nodes   = new ArrayList();
-				ArrayList labels = new ArrayList();
+				ArrayList labels  = new ArrayList();
 				ChartLine line = null;
 				for(int loop=0;loop<size;loop++) {
 					PlotData data = plot[loop];
@@ -499,7 +499,7 @@ namespace Library
 			if(size > 0) {
 				RectangleF range = rect;
 				ArrayList area    = new ArrayList();
-				ArrayList labels = new ArrayList();
+				ArrayList labels  = new ArrayList();
 				for(int loop=0;loop<size;loop++) {
 					PlotData data = plot[loop];
 					if(data != null) {
